@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class asteroid_spawn : MonoBehaviour {
+
+    void Start()
+    {
+        
+
+    }
+
+    
+    void Update()
+    {
+      
+    }
+}
