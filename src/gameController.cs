@@ -55,6 +55,7 @@ public class gameController : MonoBehaviour
 	
 	void UpdateScore ()
 	{
+		scoreText.text = "Score: " + score;
 	}
 	
 	public void GameOver ()

@@ -177,7 +177,7 @@ public static class PhotonNetwork {
 				break;
 			case "RPC":
 				object[] args = f.Skip(3).Select(Decode).ToArray();
-				foreach (UnityEngine.MonoBehaviour b in UnityEngine.Object.FindObjectsOfType<UnityEngine.MonoBehaviour>().Where(b => b.gameObject == view?.gameObject)) {
+				foreach (UnityEngine.MonoBehaviour b in view?.gameObject.GetComponents<UnityEngine.MonoBehaviour>() ?? new UnityEngine.MonoBehaviour[0]) {
 					MethodInfo m = b.GetType().GetMethod(f[2], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 					try { if (m?.GetCustomAttribute<RPC>() != null) m.Invoke(b, args); }
 					catch (TargetInvocationException e) { Debug.Log(e.InnerException); }

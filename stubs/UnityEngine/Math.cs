@@ -65,6 +65,7 @@ namespace UnityEngine {
 			get {
 				Vector3 f = this * Vector3.forward, r = this * Vector3.right, u = this * Vector3.up;
 				float ex = MathF.Asin(Mathf.Clamp(-f.y, -1, 1)), ey = MathF.Atan2(f.x, f.z), ez = MathF.Atan2(r.y, u.y);
+				if (MathF.Abs(f.y) > 0.9999f) (ey, ez) = (MathF.Atan2(-r.z, r.x), 0); // straight up or down: all turn in y
 				return new Vector3(Wrap(ex), Wrap(ey), Wrap(ez));
 			}
 		}
