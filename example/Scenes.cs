@@ -15,7 +15,9 @@ public static class Scenes {
 		explosion = Host.Prefab(Explosion("Explosion"));
 		playerExplosion = Host.Prefab(Explosion("Player Explosion"));
 		Host.RegisterScene(0, MainMenu);
+		Host.Prefab(NetworkPlayer(), true);
 		Host.RegisterScene(1, SinglePlayer);
+		Host.RegisterScene(2, Multiplayer);
 	}
 
 	static GameObject Obj(string name, Transform parent = null, float x = 0, float y = 0, float z = 0, string tag = "Untagged") {
@@ -202,5 +204,35 @@ public static class Scenes {
 		GameObject minimap = Obj("Minimap Camera");
 		minimap.AddComponent<Camera>();
 		minimap.AddComponent<mini_map>().Target = player.transform;
+	}
+
+	/// <summary>PLAYER_pre, served by Resources: PhotonView and PlayerActivation on the root, the ship
+	/// and the model as direct children. The ship's own view observes PlayerNetworkMover; its controls,
+	/// crash, speedometer, camera and listener are off and its body kinematic, until PlayerActivation
+	/// finds the copy is this client's own.</summary>
+	static GameObject NetworkPlayer() {
+		GameObject root = Obj("PLAYER_pre");
+		root.AddComponent<PhotonView>();
+		root.AddComponent<PlayerActivation>();
+		GameObject ship = Ship("Ship", "Untagged", root.transform, 0, 0, out GameObject headlight);
+		ship.AddComponent<PhotonView>().observed = ship.AddComponent<PlayerNetworkMover>();
+		Model(root.transform);
+		Pilot(ship, headlight, GuiText("MPH", root.transform));
+		ship.GetComponent<Rigidbody>().isKinematic = true;
+		foreach (Behaviour part in new Behaviour[] { ship.GetComponent<Player_Controller_Acel>(), ship.GetComponent<playerCrash>(),
+			ship.GetComponent<speedomiter>(), ship.GetComponentInChildren<Camera>(), ship.GetComponentInChildren<AudioListener>() })
+			part.enabled = false;
+		return root;
+	}
+
+	static void Multiplayer() {
+		Canvas hud = Race();
+		GameObject managerObject = Obj("Network Manager");
+		managerObject.AddComponent<PhotonView>().viewID = 1;
+		NetworkManager manager = managerObject.AddComponent<NetworkManager>();
+		Set(manager, "connectionText", Text(hud, "Connection"));
+		Set(manager, "playerCountText", Text(hud, "Players"));
+		Set(manager, "spawnPoints", new[] { Obj("Spawn 1").transform, Obj("Spawn 2", null, -20, 0, -30).transform });
+		Set(manager, "sceneCamera", Obj("Scene Camera", null, 0, 300, -300).AddComponent<Camera>());
 	}
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
-public class PlayerNetworkMover : Photon.MonoBehaviour
+public class PlayerNetworkMover : Photon.MonoBehaviour, IPunObservable
 {
     Vector3 position;
     Quaternion rotation;
@@ -29,7 +29,7 @@ public class PlayerNetworkMover : Photon.MonoBehaviour
         }
     }
 
-    void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info)
+    public void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info)
     {
         if (stream.isWriting)
         {
