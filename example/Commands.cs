@@ -86,7 +86,7 @@ public class Commands {
 			lines.AddRange(canvas.GetComponentsInChildren<Text>().Where(t => t.text != "").Select(t => "  " + t.text));
 		}
 		lines.AddRange(Object.FindObjectsOfType<GUIText>().Where(g => g.enabled && g.text != "").Select(g => g.text));
-		lines.Add("time scale " + Time.timeScale + ", volume " + AudioListener.volume + ", snapshot " + (AudioMixerSnapshot.current?.name ?? "none"));
+		lines.Add(FormattableString.Invariant($"time scale {Time.timeScale}, volume {AudioListener.volume}, snapshot {AudioMixerSnapshot.current?.name ?? "none"}"));
 		return string.Join(Environment.NewLine, lines);
 	}
 

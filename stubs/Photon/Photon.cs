@@ -75,6 +75,7 @@ public static class PhotonNetwork {
 	internal static int localId = -1;
 	internal static readonly ConcurrentQueue<string> inbox = new ConcurrentQueue<string>();
 	static StreamWriter writer;
+	static PhotonHandler handler;
 	static bool inRoom;
 	static int lastViewId;
 
@@ -92,9 +93,10 @@ public static class PhotonNetwork {
 			return false;
 		}
 		connectionStateDetailed = ConnectionState.Connecting;
-		GameObject handler = new GameObject("PhotonMono");
-		handler.AddComponent<PhotonHandler>();
-		UnityEngine.Object.DontDestroyOnLoad(handler);
+		if (handler == null) {
+			handler = new GameObject("PhotonMono").AddComponent<PhotonHandler>();
+			UnityEngine.Object.DontDestroyOnLoad(handler);
+		}
 		writer = new StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\n" };
 		var reader = new StreamReader(client.GetStream());
 		new Thread(() => {
@@ -157,7 +159,7 @@ public static class PhotonNetwork {
 
 	internal static void Receive(string[] f) {
 		if (logLevel != PhotonLogLevel.ErrorsOnly) Debug.Log("Photon: received " + string.Join(" ", f));
-		PhotonView view = f.Length > 1 && int.TryParse(f[1], out int id) ? UnityEngine.Object.FindObjectsOfType<PhotonView>().FirstOrDefault(v => v.viewID == id) : null;
+		PhotonView View() => UnityEngine.Object.FindObjectsOfType<PhotonView>().FirstOrDefault(v => v.viewID == int.Parse(f[1]));
 		switch (f[0]) {
 			case "WELCOME":
 				localId = int.Parse(f[1]);
@@ -177,7 +179,7 @@ public static class PhotonNetwork {
 				break;
 			case "RPC":
 				object[] args = f.Skip(3).Select(Decode).ToArray();
-				foreach (UnityEngine.MonoBehaviour b in view?.gameObject.GetComponents<UnityEngine.MonoBehaviour>() ?? new UnityEngine.MonoBehaviour[0]) {
+				foreach (UnityEngine.MonoBehaviour b in View()?.gameObject.GetComponents<UnityEngine.MonoBehaviour>() ?? new UnityEngine.MonoBehaviour[0]) {
 					MethodInfo m = b.GetType().GetMethod(f[2], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 					try { if (m?.GetCustomAttribute<RPC>() != null) m.Invoke(b, args); }
 					catch (TargetInvocationException e) { Debug.Log(e.InnerException); }
@@ -187,7 +189,7 @@ public static class PhotonNetwork {
 				Spawn(f[1], int.Parse(f[2]), f[3].Split(',').Select(int.Parse).ToArray(), (Vector3)Decode(f[4]), (Quaternion)Decode(f[5]));
 				break;
 			case "VIEW":
-				if (view?.observed is IPunObservable observed)
+				if (View()?.observed is IPunObservable observed)
 					observed.OnPhotonSerializeView(new PhotonStream(false, f.Skip(2).Select(Decode)), new PhotonMessageInfo());
 				break;
 			case "CLOSED":
