@@ -197,9 +197,13 @@ public static class Scenes {
 			orbitRotate spin = rock.AddComponent<orbitRotate>();
 			(spin.minTumble, spin.maxTumble, spin.minVect, spin.maxVect) = (10, 60, 1, 2);
 			if (i % 2 == 0) rock.AddComponent<rand_Scale>();
-			else (rock.AddComponent<randScale>().minScale, rock.GetComponent<randScale>().maxScale) = (20, 60);
+			else {
+				randScale scale = rock.AddComponent<randScale>();
+				(scale.minScale, scale.maxScale) = (20, 60);
+			}
 			rock.AddComponent<Rigidbody>();
-			(rock.AddComponent<rand_Mover>().minSpeed, rock.GetComponent<rand_Mover>().maxSpeed) = (0.5f, 2);
+			rand_Mover mover = rock.AddComponent<rand_Mover>();
+			(mover.minSpeed, mover.maxSpeed) = (0.5f, 2);
 		}
 		GameObject minimap = Obj("Minimap Camera");
 		minimap.AddComponent<Camera>();
