@@ -189,8 +189,10 @@ public static class Scenes {
 			GameObject ai = Ship("Ai " + i, "Ai_" + i, null, -20 * i, -30, out headlight);
 			Model(ai.transform);
 			ai.AddComponent<MoveToObject>().objectToMoveTowards = player.transform;
+			GameObject cam = Obj("Camera", ai.transform, 0, 3, -12);
+			cam.AddComponent<Camera>().enabled = false;
 			aiCrash crash = ai.AddComponent<aiCrash>();
-			(crash.explosion, crash.playerExplosion, crash.mainCam, crash.headlight) = (explosion, playerExplosion, GameObject.Find("Main Camera"), headlight);
+			(crash.explosion, crash.playerExplosion, crash.mainCam, crash.headlight) = (explosion, playerExplosion, cam, headlight);
 		}
 		for (int i = 1; i <= 3; i++) {
 			GameObject rock = Obj("Asteroid " + i, null, -300 + 300 * i, 300, 600);

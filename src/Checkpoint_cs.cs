@@ -29,8 +29,8 @@ public class Checkpoint_cs : MonoBehaviour {
 			SpawnPoint = transform.position;
 			SpawnRot = col.transform.rotation;
 		}	
-		// Network players are matched by parent name, which NetworkManager sets to PLAYER_ plus a
-		// player count; other numbers get no slot here.
+		// Network players are matched by parent name, which NetworkManager sets to PLAYER_ plus the
+		// player's number in the room; other numbers get no slot here.
 		if (col.transform.parent != null && col.transform.parent.name == "PLAYER_1") {
 			SpawnPointp1 = transform.position;
 			SpawnRotp1 = col.transform.rotation;

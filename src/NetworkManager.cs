@@ -65,7 +65,7 @@ public class NetworkManager : Photon.MonoBehaviour {
 	
 	[RPC]
 	void CheckPlayers(){ //when two players are connected, the game can begin
-		if (PhotonNetwork.playerList.Length >= 2) {
+		if (PhotonNetwork.playerList.Length >= 2 && player == null) {
 			StartSpawnProcess (0); // time before game begins (countdown sequence)
 		} 
 	}
@@ -89,7 +89,7 @@ public class NetworkManager : Photon.MonoBehaviour {
 		int index = Random.Range (0, spawnPoints.Length);
 		player = PhotonNetwork.Instantiate ("PLAYER_pre", spawnPoints [index].position, spawnPoints [index].rotation, 0);
 		// Checkpoint_cs keeps respawn points only for the names PLAYER_1 and PLAYER_2.
-		player.name = "PLAYER_" + PhotonNetwork.countOfPlayers;
+		player.name = "PLAYER_" + PhotonNetwork.player.ID;
 		sceneCamera.enabled = false;
 	}
 

@@ -37,7 +37,7 @@ public class Player_Controller_Acel : MonoBehaviour
 	public float throttleDown = 0.7f;
 	public float normalSpeed = 30f;
 	public float minSpeed = 15f;
-	public float maxSpeed = 100f;
+	public float maxSpeed = 50f;
 	public float throttleRate = 15f;
 	public float acceleration = 0.02f;
 	

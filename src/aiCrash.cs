@@ -135,7 +135,7 @@ public class aiCrash : MonoBehaviour
 
 		headlight.SetActive (true);
 		yield return new WaitForSeconds (0.02f);
-		mainCam.transform.position = Checkpoint_cs.SpawnPointa1;
+		mainCam.transform.position = transform.position;
 		isRestarting = false;
 	}
 }

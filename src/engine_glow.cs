@@ -19,7 +19,7 @@ public class engine_glow: MonoBehaviour {
 	}
 
 	void FixedUpdate () {
-		if (engine.engineOnPla == false) {
+		if (transform.parent.GetComponent<ParticleSystem> ().enableEmission == false) {
 			GetComponent<Light> ().intensity = 0f;
 			return; // Does NOT do anything below.
 		}

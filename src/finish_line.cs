@@ -92,7 +92,7 @@ public class finish_line : Photon.MonoBehaviour
 		// Player
 		if (plTag == "Player") {
 			// player win
-			if (lapPla >= lapNum && lapPla1 <= lapNum && lapPla2 <= lapNum && lapAi1 <= lapNum && lapAi2 <= lapNum && lapAi3 <= lapNum) {
+			if (lapPla >= lapNum && lapPla1 < lapNum && lapPla2 < lapNum && lapAi1 < lapNum && lapAi2 < lapNum && lapAi3 < lapNum) {
 				YouWin ();
 			}
 			// player win but not admit
@@ -105,7 +105,7 @@ public class finish_line : Photon.MonoBehaviour
 		}
 		// PLAYER_1
 		if (plTag == "PLAYER_1") {
-			if (lapPla1 >= lapNum && lapPla2 <= lapNum && lapPla <= lapNum && lapAi1 <= lapNum && lapAi2 <= lapNum && lapAi3 <= lapNum) {
+			if (lapPla1 >= lapNum && lapPla2 < lapNum && lapPla < lapNum && lapAi1 < lapNum && lapAi2 < lapNum && lapAi3 < lapNum) {
 				YouWin ();
 			}
 			if (lapPla1 >= lapNum) {
@@ -117,7 +117,7 @@ public class finish_line : Photon.MonoBehaviour
 		// PLAYER_2
 		if (plTag == "PLAYER_2") {
 			// player win
-			if (lapPla2 >= lapNum && lapPla1 <= lapNum && lapPla <= lapNum && lapAi1 <= lapNum && lapAi2 <= lapNum && lapAi3 <= lapNum) {
+			if (lapPla2 >= lapNum && lapPla1 < lapNum && lapPla < lapNum && lapAi1 < lapNum && lapAi2 < lapNum && lapAi3 < lapNum) {
 				YouWin ();
 			}
 			// player win but not admit

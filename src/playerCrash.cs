@@ -187,7 +187,7 @@ public class playerCrash : MonoBehaviour {
         // isRestarting stays true for 0.02 s after the move, so a collision on arrival does not
         // start another respawn.
         yield return new WaitForSeconds(0.02f);
-        mainCam.transform.position = Checkpoint_cs.SpawnPointa1;
+        mainCam.transform.position = transform.position;
         isRestarting = false;
         
     }

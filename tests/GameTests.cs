@@ -53,7 +53,7 @@ public class GameTests {
 		Commands game = Race();
 		Transform player = GameObject.Find("Player").transform;
 		Do(game, "axis Throttle 1", "wait 0.5");
-		Assert.Equal(100, Player_Controller_Acel.currentSpeed);
+		Assert.Equal(50, Player_Controller_Acel.currentSpeed);
 		Do(game, "axis Throttle 0", "axis Brake 1", "wait 1");
 		float braked = Player_Controller_Acel.relVelocity.z;
 		Do(game, "axis Brake 0", "wait 1");
@@ -111,6 +111,15 @@ public class GameTests {
 	}
 
 	[Fact]
+	public void RespawnBringsTheCameraToTheShipThatCrashed() {
+		Commands game = Race("Easy");
+		Do(game, "axis Yaw 1", "wait 4.6");
+		GameObject.Find("Player").SendMessage("OnCollisionEnter", new Collision { gameObject = GameObject.Find("Obstacle") });
+		game.Run("wait 1.6");
+		Assert.True((GameObject.Find("Player/Main Camera").transform.position - GameObject.Find("Player").transform.position).magnitude < 1);
+	}
+
+	[Fact]
 	public void NoCrashWhileImmuneOrAlreadyRestarting() {
 		Commands game = Race();
 		GameObject player = GameObject.Find("Player"), obstacle = GameObject.Find("Obstacle");
@@ -147,8 +156,9 @@ public class GameTests {
 	public void PlayerLosesWhenAnotherRacerReachedTheLapCountFirst() {
 		Commands game = Race();
 		Do(game, "press P", "axis Yaw 1", "wait 9.5");
-		Get<finish_line>("Finish Line").lapAi2 = 2;
+		Get<finish_line>("Finish Line").lapPla1 = 2;
 		Assert.Contains("You Lose", Do(game, "wait 9", "show"));
+		Assert.Equal("Paused", AudioMixerSnapshot.current.name);
 		Assert.DoesNotContain("(Pause)", Do(game, "press Escape", "show"));
 	}
 

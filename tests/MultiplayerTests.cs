@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -24,7 +25,7 @@ public class MultiplayerTests {
 
 	[Fact]
 	public void TwoClientsMeetSpawnTheirOwnShipsAndCarryPosesAcross() {
-		Process server = Launch("PhotonServer.dll"), other = null;
+		Process server = Launch("PhotonServer.dll"), other = null, third = null;
 		var listening = new ManualResetEventSlim();
 		server.OutputDataReceived += (_, line) => { if (line.Data?.Contains("listening") == true) listening.Set(); };
 		server.BeginOutputReadLine();
@@ -42,14 +43,23 @@ public class MultiplayerTests {
 			Assert.True(Until(() => GameObject.Find("PLAYER_pre(Clone)/Ship")?.transform.position.z > 50));
 			Assert.Contains("Connected" + Environment.NewLine + "  2", Do(game, "wait 0.1", "show"));
 			Assert.Equal(1, Time.timeScale);
-			Assert.True(Get<Player_Controller_Acel>("PLAYER_2/Ship").enabled);
-			Assert.False(Get<Rigidbody>("PLAYER_2/Ship").isKinematic);
+			Assert.True(Get<Player_Controller_Acel>("PLAYER_1/Ship").enabled);
+			Assert.False(Get<Rigidbody>("PLAYER_1/Ship").isKinematic);
 			Assert.False(Get<Player_Controller_Acel>("PLAYER_pre(Clone)/Ship").enabled);
 			Assert.True(Get<Rigidbody>("PLAYER_pre(Clone)/Ship").isKinematic);
+
+			third = Launch("example.dll");
+			third.StandardInput.Write("click Start\nclick Easy\nclick Multiplayer\nwait 2\nquit\n");
+			third.StandardInput.Close();
+			Assert.True(Until(() => UnityEngine.Object.FindObjectsOfType<PhotonView>().Any(v => v.ownerId == 3)));
+			Thread.Sleep(500);
+			game.Run("wait 0.1");
+			Assert.Equal(3, UnityEngine.Object.FindObjectsOfType<PlayerActivation>().Length);
 			Assert.Contains("Connected" + Environment.NewLine + "  2", other.StandardOutput.ReadToEnd());
 		}
 		finally {
 			if (other?.HasExited == false) other.Kill();
+			if (third?.HasExited == false) third.Kill();
 			server.Kill();
 			server.WaitForExit();
 		}
@@ -63,6 +73,6 @@ public class MultiplayerTests {
 		Assert.Contains("Disconnected", shown);
 		Assert.DoesNotContain("(Pause)", shown);
 		Assert.Equal(0, Time.timeScale);
-		Assert.Null(GameObject.Find("PLAYER_2"));
+		Assert.Null(GameObject.Find("PLAYER_1"));
 	}
 }

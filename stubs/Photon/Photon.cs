@@ -72,6 +72,8 @@ public static class PhotonNetwork {
 	public static ConnectionState connectionStateDetailed { get; private set; } = ConnectionState.Disconnected;
 	public static PhotonPlayer[] playerList { get; private set; } = new PhotonPlayer[0];
 	public static int countOfPlayers { get; private set; }
+	/// <summary>This client, numbered in the order of joining the room, from 1.</summary>
+	public static PhotonPlayer player => new PhotonPlayer(localId);
 	internal static int localId = -1;
 	internal static readonly ConcurrentQueue<string> inbox = new ConcurrentQueue<string>();
 	static StreamWriter writer;
@@ -162,7 +164,6 @@ public static class PhotonNetwork {
 		PhotonView View() => UnityEngine.Object.FindObjectsOfType<PhotonView>().FirstOrDefault(v => v.viewID == int.Parse(f[1]));
 		switch (f[0]) {
 			case "WELCOME":
-				localId = int.Parse(f[1]);
 				connectionStateDetailed = ConnectionState.Connected;
 				Broadcast("OnJoinedLobby");
 				break;
@@ -172,6 +173,7 @@ public static class PhotonNetwork {
 				break;
 			case "JOINED":
 				inRoom = true;
+				localId = int.Parse(f[2]);
 				Broadcast("OnJoinedRoom");
 				break;
 			case "FULL":

@@ -1,7 +1,8 @@
 // Stand-in for the Photon server: listens on the loopback address and port of
 // PhotonServerSettings.json and relays between game clients, one tab-separated text line a message:
-// rooms with a player limit, RPCs to everyone in the room, instantiations (kept for later joiners)
-// and view updates to the others. It prints a line per message.
+// rooms with a player limit that number their players from 1 and close when empty, RPCs to everyone
+// in the room, instantiations (kept for later joiners) and view updates to the others. It prints a
+// line per message.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,11 +22,11 @@ public static class Server {
 	class Room {
 		public readonly List<Client> players = new List<Client>();
 		public readonly List<(Client owner, string line)> instantiations = new List<(Client, string)>();
+		public int lastActor;
 	}
 
 	static readonly List<Client> clients = new List<Client>();
 	static readonly Dictionary<string, Room> rooms = new Dictionary<string, Room>();
-	static int lastActor;
 
 	public static void Main() {
 		JsonElement settings = JsonDocument.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "PhotonServerSettings.json"))).RootElement;
@@ -40,10 +41,7 @@ public static class Server {
 
 	static void Serve(TcpClient tcp) {
 		var client = new Client { writer = new StreamWriter(tcp.GetStream()) { AutoFlush = true, NewLine = "\n" } };
-		lock (clients) {
-			client.actor = ++lastActor;
-			clients.Add(client);
-		}
+		lock (clients) clients.Add(client);
 		var reader = new StreamReader(tcp.GetStream());
 		try {
 			for (string line; (line = reader.ReadLine()) != null;) lock (clients) Handle(client, line);
@@ -55,6 +53,7 @@ public static class Server {
 			client.room?.players.Remove(client);
 			client.room?.instantiations.RemoveAll(i => i.owner == client);
 			if (client.room != null) SendPlayers(client.room);
+			if (client.room?.players.Count == 0) rooms.Remove(rooms.First(r => r.Value == client.room).Key);
 		}
 	}
 
@@ -63,7 +62,7 @@ public static class Server {
 		string[] f = line.Split('\t');
 		switch (f[0]) {
 			case "HELLO":
-				Send(client, "WELCOME\t" + client.actor);
+				Send(client, "WELCOME");
 				break;
 			case "JOIN":
 				if (!rooms.TryGetValue(f[1], out Room room)) rooms[f[1]] = room = new Room();
@@ -72,9 +71,10 @@ public static class Server {
 					break;
 				}
 				room.players.Add(client);
+				client.actor = ++room.lastActor;
 				client.room = room;
 				SendPlayers(room);
-				Send(client, "JOINED\t" + f[1]);
+				Send(client, "JOINED\t" + f[1] + "\t" + client.actor);
 				foreach (var i in room.instantiations) Send(client, i.line);
 				break;
 			case "RPC":
