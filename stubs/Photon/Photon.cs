@@ -71,7 +71,6 @@ public static class PhotonNetwork {
 	public static PhotonLogLevel logLevel = PhotonLogLevel.ErrorsOnly;
 	public static ConnectionState connectionStateDetailed { get; private set; } = ConnectionState.Disconnected;
 	public static PhotonPlayer[] playerList { get; private set; } = new PhotonPlayer[0];
-	public static int countOfPlayers { get; private set; }
 	/// <summary>This client, numbered in the order of joining the room, from 1.</summary>
 	public static PhotonPlayer player => new PhotonPlayer(localId);
 	internal static int localId = -1;
@@ -168,8 +167,7 @@ public static class PhotonNetwork {
 				Broadcast("OnJoinedLobby");
 				break;
 			case "PLAYERS":
-				countOfPlayers = int.Parse(f[1]);
-				playerList = f[2].Split(',').Select(p => new PhotonPlayer(int.Parse(p))).ToArray();
+				playerList = f[1].Split(',').Select(p => new PhotonPlayer(int.Parse(p))).ToArray();
 				break;
 			case "JOINED":
 				inRoom = true;

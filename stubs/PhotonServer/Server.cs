@@ -25,7 +25,6 @@ public static class Server {
 		public int lastActor;
 	}
 
-	static readonly List<Client> clients = new List<Client>();
 	static readonly Dictionary<string, Room> rooms = new Dictionary<string, Room>();
 
 	public static void Main() {
@@ -41,15 +40,13 @@ public static class Server {
 
 	static void Serve(TcpClient tcp) {
 		var client = new Client { writer = new StreamWriter(tcp.GetStream()) { AutoFlush = true, NewLine = "\n" } };
-		lock (clients) clients.Add(client);
 		var reader = new StreamReader(tcp.GetStream());
 		try {
-			for (string line; (line = reader.ReadLine()) != null;) lock (clients) Handle(client, line);
+			for (string line; (line = reader.ReadLine()) != null;) lock (rooms) Handle(client, line);
 		}
 		catch (IOException) { }
-		lock (clients) {
+		lock (rooms) {
 			Console.WriteLine(client.actor + " left");
-			clients.Remove(client);
 			client.room?.players.Remove(client);
 			client.room?.instantiations.RemoveAll(i => i.owner == client);
 			if (client.room != null) SendPlayers(client.room);
@@ -90,7 +87,7 @@ public static class Server {
 	}
 
 	static void SendPlayers(Room room) {
-		string line = "PLAYERS\t" + clients.Count + "\t" + string.Join(",", room.players.Select(p => p.actor));
+		string line = "PLAYERS\t" + string.Join(",", room.players.Select(p => p.actor));
 		foreach (Client c in room.players) Send(c, line);
 	}
 
