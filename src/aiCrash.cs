@@ -33,13 +33,13 @@ public class aiCrash : MonoBehaviour
 			return;
 		
 		if (other.gameObject.tag == "colider" && !isRestarting) {
-			StartCoroutine (MyMethod ());
+			StartCoroutine (Respawn ());
 			print ("Crash");
 		}
 
 	}
 
-	IEnumerator MyMethod ()
+	IEnumerator Respawn ()
 	{
 		Debug.Log ("Before Waiting 1 second");
 		isRestarting = true;

@@ -46,13 +46,13 @@ public class playerCrash : MonoBehaviour {
 		// running.
 		if (other.gameObject.tag == "colider" && !safe && !isRestarting)
         {
-            StartCoroutine(MyMethod());
+            StartCoroutine(Respawn());
 			print ("Crash");
 		}
 	}
 
     // Deactivates gameobject renderers and sets the position and rotation back to the Checkpoint, activates the engines sound, sets the speed to 30, activates headlights and then Reactivates the gameobject renderers
-    IEnumerator MyMethod()
+    IEnumerator Respawn()
     {
         Debug.Log("Before Waiting 1 second");
         isRestarting = true;
