@@ -28,11 +28,11 @@ public class engine : MonoBehaviour {
 	}
 	
 	void Update () {
-		#region Setting Reference(f)
+		#region Setting Reference
 		ParticleSystem EmitAndSpeed = (ParticleSystem)gameObject.GetComponent("ParticleSystem");
 		#endregion
 
-		#region Setting engine turn on/off status during collision(c)
+		#region Setting engine turn on/off status during collision
 		if (objTag == "Player") {
 			if (engineOnPla == true) {
 				EmitAndSpeed.enableEmission = true;
@@ -84,7 +84,7 @@ public class engine : MonoBehaviour {
 		}
 		#endregion
 
-		#region Throttle & Brake related(e)
+		#region Throttle & Brake related
 		float thro = Input.GetAxis("Throttle");
 		float brake = Mathf.Clamp(Input.GetAxis("Brake"), 0, 1); // brake seems not smooth
 		float controllerSpeed = (thro - brake) * 8 + 12;
