@@ -29,7 +29,7 @@ public class engine : MonoBehaviour {
 	
 	void Update () {
 		#region Setting Reference
-		ParticleSystem EmitAndSpeed = (ParticleSystem)gameObject.GetComponent("ParticleSystem");
+		ParticleSystem EmitAndSpeed = GetComponent<ParticleSystem>();
 		#endregion
 
 		#region Setting engine turn on/off status during collision

@@ -54,7 +54,6 @@ namespace UnityEngine {
 
 		public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 		public T[] GetComponents<T>() => components.OfType<T>().ToArray();
-		public Component GetComponent(string type) => components.FirstOrDefault(c => c.GetType().Name == type);
 		public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
 		public T[] GetComponentsInChildren<T>() => Tree().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
 		internal IEnumerable<GameObject> Tree() => transform.children.SelectMany(c => c.gameObject.Tree()).Prepend(this);
