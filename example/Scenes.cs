@@ -131,7 +131,7 @@ public static class Scenes {
 	// sits where the second lap passes between east and south.
 	static readonly Vector3[] Loop = { new Vector3(2, 0, 86), new Vector3(150, 0, -58), new Vector3(-3, 0, -182), new Vector3(-112, 0, -48) };
 
-	static GameObject Box(string name, Vector3 at, Vector3 size, bool trigger) {
+	public static GameObject Box(string name, Vector3 at, Vector3 size, bool trigger) {
 		GameObject go = Obj(name, null, at.x, at.y, at.z);
 		BoxCollider box = go.AddComponent<BoxCollider>();
 		box.size = size;

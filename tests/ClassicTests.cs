@@ -5,7 +5,7 @@ using Xunit;
 /// <summary>The two jobs that no scene holds: the classic ship with its bolts, and slow motion.</summary>
 public class ClassicTests {
 	static GameObject Bolt(string name, Vector3 at, float lifetime) {
-		GameObject bolt = World.Box(name, "Untagged", at, 1, true);
+		GameObject bolt = Scenes.Box(name, at, Vector3.one, true);
 		bolt.AddComponent<Rigidbody>();
 		bolt.AddComponent<DestroyByTime>().lifetime = lifetime;
 		bolt.AddComponent<DestroyByContact_bolt>();
@@ -54,8 +54,8 @@ public class ClassicTests {
 	[Fact]
 	public void BoltDiesAfterItsLifetimeAndOnGroundButNotOnBoundary() {
 		World.Load(() => {
-			World.Box("Ground", "Ground", Vector3.zero, 4, true);
-			World.Box("Boundary", "Boundary", new Vector3(20, 0, 0), 4, true);
+			Scenes.Box("Ground", Vector3.zero, Vector3.one * 4, true).tag = "Ground";
+			Scenes.Box("Boundary", new Vector3(20, 0, 0), Vector3.one * 4, true).tag = "Boundary";
 			Bolt("On ground", Vector3.zero, 10);
 			Bolt("On boundary", new Vector3(20, 0, 0), 10);
 			Bolt("Free", new Vector3(40, 0, 0), 0.5f);

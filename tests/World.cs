@@ -49,13 +49,4 @@ static class World {
 	}
 
 	public static T Get<T>(string name) => GameObject.Find(name).GetComponent<T>();
-
-	public static GameObject Box(string name, string tag, Vector3 position, float size, bool trigger) {
-		var go = new GameObject(name) { tag = tag };
-		go.transform.position = position;
-		BoxCollider box = go.AddComponent<BoxCollider>();
-		box.size = Vector3.one * size;
-		box.isTrigger = trigger;
-		return go;
-	}
 }
